@@ -3,13 +3,14 @@ using System;
 namespace ElvoVio.ORM.Base
 {
     /// <summary>
-    /// Create always returns null whatever the arguments.
+    /// Builds a descriptor for a (dotted) binding name on obj's type, as EntityList does: the
+    /// first dotted segment names the property, the whole name goes to the descriptor.
     /// </summary>
     public class DescriptorFactory
     {
         public AbstractPropertyDescriptor Create(String dataPropertyName, object obj)
         {
-            return null;
+            return new ReferencePropertyDescriptor(dataPropertyName, obj.GetType().GetProperty(dataPropertyName.Split('.')[0]));
         }
     }
 }

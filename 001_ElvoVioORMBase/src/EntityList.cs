@@ -41,7 +41,8 @@ namespace ElvoVio.ORM.Base
         }
 
         /// <summary>
-        /// Stays null here: nothing in this class ever fills the dictionary.
+        /// The descriptors GetItemProperties built last, keyed by binding name; null before its
+        /// first call.
         /// </summary>
         public Dictionary<string, ReferencePropertyDescriptor> PropertyDescriptors
         {
@@ -78,6 +79,7 @@ namespace ElvoVio.ORM.Base
 
             Type type =typeof(T);
             ReferencePropertyDescriptor[] propertyDescriptorArray = new ReferencePropertyDescriptor[bingdingProperties.Length];
+            propertyDescriptors = new Dictionary<string, ReferencePropertyDescriptor>();
             for (int i = 0; i < propertyDescriptorArray.Length; ++i)
             {
                 // The first dotted segment is the property on T; the whole path goes to the
@@ -85,6 +87,7 @@ namespace ElvoVio.ORM.Base
                 // that null is passed to the descriptor.
                 string refPropertyName = bingdingProperties[i].Split('.')[0];
                 propertyDescriptorArray[i] = new ReferencePropertyDescriptor(bingdingProperties[i], type.GetProperty(refPropertyName));
+                propertyDescriptors[bingdingProperties[i]] = propertyDescriptorArray[i];
             }
 
             return new PropertyDescriptorCollection(propertyDescriptorArray);   

@@ -166,14 +166,14 @@ namespace ElvoVio.ORM.Base
         /// <returns></returns>
         private static DbType GetDbType(Type propertyType)
         {
-            // Order matters only on the first match; the unmatched types, including enums and
-            // nullable bool, fall through to DbType.String.
+            // Order matters only on the first match; the unmatched types, including enums, fall
+            // through to DbType.String.
             if (propertyType == typeof(int) || propertyType == typeof(Nullable<Int32>)) return DbType.Int32;
             if (propertyType == typeof(short) || propertyType == typeof(Nullable<Int16>)) return DbType.Int16;
             if (propertyType == typeof(long) || propertyType == typeof(Nullable<Int64>)) return DbType.Int64;
             if (propertyType == typeof(short) || propertyType == typeof(Nullable<short>)) return DbType.Int16;
             if (propertyType == typeof(String)) return DbType.String;
-            if (propertyType == typeof(Boolean)) return DbType.Boolean;
+            if (propertyType == typeof(Boolean) || propertyType == typeof(Nullable<Boolean>)) return DbType.Boolean;
             if (propertyType == typeof(decimal) || propertyType == typeof(Nullable<decimal>)) return DbType.Decimal;
             if (propertyType == typeof(double) || propertyType == typeof(Nullable<double>)) return DbType.Double;
             if (propertyType == typeof(float) || propertyType == typeof(Nullable<float>)) return DbType.Single;
@@ -290,9 +290,9 @@ namespace ElvoVio.ORM.Base
                 }
             }
             List<String> msgs = new List<String>();
-            // GetMetadata inside Validate(metaData) can add referenced types to the cache during
-            // this loop, which makes the enumerator throw.
-            foreach (MetaData metaData in metaDataCache.Values)
+            // A copy is enumerated: GetMetadata inside Validate(metaData) can add referenced types
+            // to the cache during this loop.
+            foreach (MetaData metaData in new List<MetaData>(metaDataCache.Values))
             {
                 try
                 {
@@ -319,7 +319,7 @@ namespace ElvoVio.ORM.Base
         }
         public static void Validate()
         {
-            foreach (MetaData metaData in metaDataCache.Values)
+            foreach (MetaData metaData in new List<MetaData>(metaDataCache.Values))
             {
                 Validate(metaData);
             }

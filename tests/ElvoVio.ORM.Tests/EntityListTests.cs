@@ -23,11 +23,25 @@ namespace ElvoVio.ORM.Tests
 
             Assert.NotNull(columns["Amount"]);
             Assert.NotNull(columns["Customer.Id"]);
+            Assert.Same(name, orders.PropertyDescriptors["Customer.Name"]);
             Assert.Equal("Ann", name.GetValue(order));
             Assert.Null(name.GetValue(orphan));
             Assert.NotNull(orphan.Customer);
             name.SetValue(order, "Bob");
             Assert.Equal("Ann", order.Customer.Name);
+        }
+
+        [Fact]
+        public void FactoryDescriptorReadsTheNamedValue()
+        {
+            DescriptorFactory factory = new DescriptorFactory();
+            Order order = new Order();
+            order.Amount = 12.5m;
+            order.Customer = new Customer();
+            order.Customer.Name = "Ann";
+
+            Assert.Equal("Ann", factory.Create("Customer.Name", order).GetValue(order));
+            Assert.Equal(12.5m, factory.Create("Amount", order).GetValue(order));
         }
     }
 }

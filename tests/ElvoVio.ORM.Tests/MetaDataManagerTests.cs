@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 
 using ElvoVio.ORM.Base;
 using ElvoVio.ORM.Tests.Faulty;
@@ -21,6 +22,7 @@ namespace ElvoVio.ORM.Tests
             Assert.Equal(new List<String> { "CustomerName", "ReferrerId" }, MetaDataManager.GetColumnsExceptKey(typeof(Customer)));
             Assert.True(MetaDataManager.GetAutoInscreaseProperty(typeof(Customer), out autoIncrease));
             Assert.Equal("Id", autoIncrease);
+            Assert.Equal(DbType.Boolean, MetaDataManager.GetMetadata(typeof(Order)).FieldMetaDatas["Paid"].DbType);
         }
 
         [Fact]

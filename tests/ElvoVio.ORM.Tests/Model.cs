@@ -36,8 +36,23 @@ namespace ElvoVio.ORM.Tests.Model
 
         public decimal Amount { get; set; }
 
+        public bool? Paid { get; set; }
+
+        [ReferenceObject(typeof(Label<int>), "Id", "LabelId")]
+        public Label<int> Label { get; set; }
+
         [ReferenceObject(typeof(Customer), "Id", "CustomerId")]
         public Customer Customer { get; set; }
+    }
+
+    /// <summary>
+    /// A closed generic type is not in its assembly's type list, like an entity of another
+    /// assembly: validating the assembly adds it to the metadata cache.
+    /// </summary>
+    [TableMap("Labels", "Id")]
+    public class Label<T>
+    {
+        public int Id { get; set; }
     }
 }
 
