@@ -13,36 +13,96 @@ namespace ElvoVio.ORM.Tests.Model
     [TableMap("Customers", "Id")]
     public class Customer
     {
+        private int id;
+
+        private String name;
+
+        private String note;
+
+        private Customer referrer;
+
+        private List<Order> orders;
+
         [AutoIncrease]
-        public int Id { get; set; }
+        public int Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
 
         [ColumnMap("CustomerName", DbType.AnsiString)]
-        public String Name { get; set; }
+        public String Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
 
         [Exclusive]
-        public String Note { get; set; }
+        public String Note
+        {
+            get { return note; }
+            set { note = value; }
+        }
 
         [ReferenceObject(typeof(Customer), "Id", "ReferrerId")]
-        public Customer Referrer { get; set; }
+        public Customer Referrer
+        {
+            get { return referrer; }
+            set { referrer = value; }
+        }
 
         [SubObject(typeof(Order), "Id", "CustomerId")]
-        public List<Order> Orders { get; set; }
+        public List<Order> Orders
+        {
+            get { return orders; }
+            set { orders = value; }
+        }
     }
 
     [TableMap("Orders", "Id")]
     public class Order
     {
-        public int Id { get; set; }
+        private int id;
 
-        public decimal Amount { get; set; }
+        private decimal amount;
 
-        public bool? Paid { get; set; }
+        private bool? paid;
+
+        private Label<int> label;
+
+        private Customer customer;
+
+        public int Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
+
+        public decimal Amount
+        {
+            get { return amount; }
+            set { amount = value; }
+        }
+
+        public bool? Paid
+        {
+            get { return paid; }
+            set { paid = value; }
+        }
 
         [ReferenceObject(typeof(Label<int>), "Id", "LabelId")]
-        public Label<int> Label { get; set; }
+        public Label<int> Label
+        {
+            get { return label; }
+            set { label = value; }
+        }
 
         [ReferenceObject(typeof(Customer), "Id", "CustomerId")]
-        public Customer Customer { get; set; }
+        public Customer Customer
+        {
+            get { return customer; }
+            set { customer = value; }
+        }
     }
 
     /// <summary>
@@ -52,7 +112,13 @@ namespace ElvoVio.ORM.Tests.Model
     [TableMap("Labels", "Id")]
     public class Label<T>
     {
-        public int Id { get; set; }
+        private int id;
+
+        public int Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
     }
 }
 
@@ -61,24 +127,54 @@ namespace ElvoVio.ORM.Tests.Faulty
     [TableMap("BadAutos", "Id")]
     public class BadAuto
     {
+        private String id;
+
         [AutoIncrease]
-        public String Id { get; set; }
+        public String Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
     }
 
     [TableMap("BadRefs", "Id")]
     public class BadRef
     {
-        public int Id { get; set; }
+        private int id;
+
+        private Model.Customer customer;
+
+        public int Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
 
         [ReferenceObject(typeof(Model.Customer), "CustomerName", "CustomerId")]
-        public Model.Customer Customer { get; set; }
+        public Model.Customer Customer
+        {
+            get { return customer; }
+            set { customer = value; }
+        }
     }
 
     [TableMap("Unmarkeds", "Id")]
     public class Unmarked
     {
-        public int Id { get; set; }
+        private int id;
 
-        public Model.Customer Customer { get; set; }
+        private Model.Customer customer;
+
+        public int Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
+
+        public Model.Customer Customer
+        {
+            get { return customer; }
+            set { customer = value; }
+        }
     }
 }
