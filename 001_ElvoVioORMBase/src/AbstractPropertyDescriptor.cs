@@ -24,7 +24,7 @@ namespace ElvoVio.ORM.Base
             propertyName = name;
             propertyInfo = p;
             // A dotted name marks a nested reference path: its attributes are replaced with just
-            // the reference converter, and it becomes read-only through SetValue.
+            // the reference converter, and it becomes read-only.
             if (name.Split('.').Length > 1)
             {
                 List<Attribute> attList = new List<Attribute>();
@@ -123,7 +123,7 @@ namespace ElvoVio.ORM.Base
         {
             get
             {
-                return false;
+                return isReferenceObject;
             }
         }
 

@@ -85,8 +85,7 @@ namespace ElvoVio.ORM.Base
         private String[] primaryKeys;
 
         /// <summary>
-        /// PrimaryKeys are column names; metadata parsing reads this array without a null check, so
-        /// every mapped entity needs this attribute.
+        /// PrimaryKeys are column names; an entity without this attribute has none.
         /// </summary>
         public TableMapAttribute(String tableName, params String[] primaryKeys)
         {

@@ -61,10 +61,9 @@ namespace ElvoVio.ORM.Base
                 metaData.MapTable = tm.TableName;
             else
                 metaData.MapTable = t.Name;
-            // Unlike MapTable, this has no null check, so a type without TableMapAttribute fails
-            // with NullReferenceException.
+            // Like MapTable, a type without TableMapAttribute is allowed: it has no primary keys.
             TableMapAttribute tmAttribute = (TableMapAttribute)Attribute.GetCustomAttribute(t, typeof(TableMapAttribute));
-            metaData.PrimaryKeys = tmAttribute.PrimaryKeys;
+            metaData.PrimaryKeys = object.Equals(tmAttribute, null) ? new String[0] : tmAttribute.PrimaryKeys;
             if (metaData.PrimaryKeys.Length > 1)
                 metaData.IsMultiPrimaryKey = true;
             else
@@ -372,9 +371,8 @@ namespace ElvoVio.ORM.Base
                 {
                     if (fieldMetaData.IsSubObject)
                     {
-                        // Looks up the first primary key by property name, so a key column name
-                        // that differs from its property name throws KeyNotFoundException.
-                        FieldMetaData primaryKeyFieldMetaData = meta.FieldMetaDatas[meta.PrimaryKeys[0]];
+                        // The first primary key is a column name; its property may be named otherwise.
+                        FieldMetaData primaryKeyFieldMetaData = GetFieldByColumn(meta, meta.PrimaryKeys[0]);
                         if (!fieldMetaData.PrimaryKey.Equals(primaryKeyFieldMetaData.ColumnName))
                         {
                             String strMsg = fieldMetaData.DeclaringType.Name + "." + fieldMetaData.PropertyName +
@@ -391,7 +389,7 @@ namespace ElvoVio.ORM.Base
                             {
                                 foriegnKeyMatch = true;
 
-                                FieldMetaData tPrimaryKeyFieldMetaData = meta.FieldMetaDatas[meta.PrimaryKeys[0]];
+                                FieldMetaData tPrimaryKeyFieldMetaData = GetFieldByColumn(meta, meta.PrimaryKeys[0]);
                                 // A foreign key property whose type is this entity itself is a
                                 // back reference, so its type is not compared with the key type.
                                 if (!meta.EntityType.Equals(tFieldMetaData.PropertyInfo.PropertyType))
@@ -425,8 +423,8 @@ namespace ElvoVio.ORM.Base
                     {
                         MetaData referenceMeta = GetMetadata(fieldMetaData.ReferenceType);
                         // Same lookup rule as for sub-objects: the referenced entity's first key
-                        // must also be a property name.
-                        FieldMetaData primaryKeyFieldMetaData = referenceMeta.FieldMetaDatas[referenceMeta.PrimaryKeys[0]];
+                        // column is looked up among its fields' columns.
+                        FieldMetaData primaryKeyFieldMetaData = GetFieldByColumn(referenceMeta, referenceMeta.PrimaryKeys[0]);
                         if (!fieldMetaData.PrimaryKey.Equals(primaryKeyFieldMetaData.ColumnName))
                         {
                             String strMsg = fieldMetaData.DeclaringType.Name + "." + fieldMetaData.PropertyName + "Setup error." +
@@ -453,6 +451,21 @@ namespace ElvoVio.ORM.Base
                     throw new ElvoVioException(exceptionMsg);
                 }
             }
+        }
+
+        /// <summary>
+        /// The field mapped to the column; else the field of that property name.
+        /// </summary>
+        private static FieldMetaData GetFieldByColumn(MetaData meta, String columnName)
+        {
+            foreach (FieldMetaData fieldMetaData in meta.FieldMetaDatas.Values)
+            {
+                if (columnName.Equals(fieldMetaData.ColumnName))
+                {
+                    return fieldMetaData;
+                }
+            }
+            return meta.FieldMetaDatas[columnName];
         }
     }
 }

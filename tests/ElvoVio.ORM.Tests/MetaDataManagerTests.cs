@@ -22,6 +22,7 @@ namespace ElvoVio.ORM.Tests
             Assert.Equal(new List<String> { "CustomerName", "ReferrerId" }, MetaDataManager.GetColumnsExceptKey(typeof(Customer)));
             Assert.True(MetaDataManager.GetAutoInscreaseProperty(typeof(Customer), out autoIncrease));
             Assert.Equal("Id", autoIncrease);
+            Assert.Equal("Note", MetaDataManager.GetMappedTableName(typeof(Note)));
             Assert.Equal(DbType.Boolean, MetaDataManager.GetMetadata(typeof(Order)).FieldMetaDatas["Paid"].DbType);
         }
 
@@ -30,6 +31,7 @@ namespace ElvoVio.ORM.Tests
         {
             MetaDataManager.Validate(typeof(Customer));
             MetaDataManager.Validate(typeof(Order));
+            MetaDataManager.Validate(typeof(Label<int>));
 
             Assert.Contains("BadAuto.Id", Assert.Throws<ElvoVioException>(() => MetaDataManager.Validate(typeof(BadAuto))).Message);
             Assert.Contains("BadRef.Customer", Assert.Throws<ElvoVioException>(() => MetaDataManager.Validate(typeof(BadRef))).Message);

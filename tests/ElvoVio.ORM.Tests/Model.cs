@@ -90,7 +90,7 @@ namespace ElvoVio.ORM.Tests.Model
             set { paid = value; }
         }
 
-        [ReferenceObject(typeof(Label<int>), "Id", "LabelId")]
+        [ReferenceObject(typeof(Label<int>), "LabelKey", "LabelId")]
         public Label<int> Label
         {
             get { return label; }
@@ -107,18 +107,36 @@ namespace ElvoVio.ORM.Tests.Model
 
     /// <summary>
     /// A closed generic type is not in its assembly's type list, like an entity of another
-    /// assembly: validating the assembly adds it to the metadata cache.
+    /// assembly: validating the assembly adds it to the metadata cache. Its key column is not
+    /// named like its property.
     /// </summary>
-    [TableMap("Labels", "Id")]
+    [TableMap("Labels", "LabelKey")]
     public class Label<T>
     {
         private int id;
 
+        private List<Order> orders;
+
+        [ColumnMap("LabelKey", DbType.Int32)]
         public int Id
         {
             get { return id; }
             set { id = value; }
         }
+
+        [SubObject(typeof(Order), "LabelKey", "LabelId")]
+        public List<Order> Orders
+        {
+            get { return orders; }
+            set { orders = value; }
+        }
+    }
+
+    /// <summary>
+    /// No TableMap: the table is named after the class.
+    /// </summary>
+    public class Note
+    {
     }
 }
 
