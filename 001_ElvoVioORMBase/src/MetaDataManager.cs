@@ -389,7 +389,7 @@ namespace ElvoVio.ORM.Base
                             {
                                 foriegnKeyMatch = true;
 
-                                FieldMetaData tPrimaryKeyFieldMetaData = GetFieldByColumn(meta, meta.PrimaryKeys[0]);
+                                FieldMetaData tPrimaryKeyFieldMetaData = primaryKeyFieldMetaData;
                                 // A foreign key property whose type is this entity itself is a
                                 // back reference, so its type is not compared with the key type.
                                 if (!meta.EntityType.Equals(tFieldMetaData.PropertyInfo.PropertyType))
