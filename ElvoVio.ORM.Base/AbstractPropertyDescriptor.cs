@@ -20,7 +20,6 @@ namespace ElvoVio.ORM.Base
         public AbstractPropertyDescriptor(String name, PropertyInfo p)
             : base(name, (Attribute[])p.GetCustomAttributes(typeof(Attribute), true))
         {
-            propertyName = String.Empty;
             propertyName = name;
             propertyInfo = p;
             // A dotted name marks a nested reference path: its attributes are replaced with just
@@ -45,16 +44,15 @@ namespace ElvoVio.ORM.Base
             {
                 // Only the first segment is read through the stored PropertyInfo; every later
                 // segment is looked up by name on the runtime type of the value before it.
-                String[] targetAttributes = propertyName.Split('.');
-                if (targetAttributes.Length == 1)
+                String[] targetProperties = propertyName.Split('.');
+                if (targetProperties.Length == 1)
                 {
                     return propertyInfo.GetValue(component, null);
                 }
                 else
                 {
                     PropertyInfo pInfo = propertyInfo;
-                    object o = component;
-                    o = pInfo.GetValue(o, null);
+                    object o = pInfo.GetValue(component, null);
                     if (o == null)
                     {
                         // A null first-level reference is created with its parameterless
@@ -63,9 +61,9 @@ namespace ElvoVio.ORM.Base
                         o = Activator.CreateInstance(pInfo.PropertyType);
                         pInfo.SetValue(component, o, null);
                     }
-                    for (int i = 0; i < targetAttributes.Length - 1; i++)
+                    for (int i = 0; i < targetProperties.Length - 1; i++)
                     {
-                        pInfo = o.GetType().GetProperty(targetAttributes[i + 1]);
+                        pInfo = o.GetType().GetProperty(targetProperties[i + 1]);
                         // A null intermediate value after the first level is not created here, so
                         // the next GetProperty call on it fails and is rethrown as
                         // ElvoVioException.
