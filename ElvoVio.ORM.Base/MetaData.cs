@@ -36,21 +36,17 @@ namespace ElvoVio.ORM.Base
         private List<String> referenceObjects = new List<String>();
 
 
-        /// <summary>
-        /// ClassName and NameSpace read and write each other's fields, so both return whatever was
-        /// last set through either one.
-        /// </summary>
         public String ClassName
         {
-            get { return nameSpace; }
-            set { nameSpace = value; }
+            get { return className; }
+            set { className = value; }
         }
 
 
         public String NameSpace
         {
-            get { return className; }
-            set { className = value; }
+            get { return nameSpace; }
+            set { nameSpace = value; }
         }
 
         public Type EntityType
