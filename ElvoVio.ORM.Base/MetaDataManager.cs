@@ -62,8 +62,7 @@ namespace ElvoVio.ORM.Base
             else
                 metaData.MapTable = t.Name;
             // Like MapTable, a type without TableMapAttribute is allowed: it has no primary keys.
-            TableMapAttribute tmAttribute = (TableMapAttribute)Attribute.GetCustomAttribute(t, typeof(TableMapAttribute));
-            metaData.PrimaryKeys = object.Equals(tmAttribute, null) ? new String[0] : tmAttribute.PrimaryKeys;
+            metaData.PrimaryKeys = object.Equals(tm, null) ? new String[0] : tm.PrimaryKeys;
             if (metaData.PrimaryKeys.Length > 1)
                 metaData.IsMultiPrimaryKey = true;
             else
@@ -170,7 +169,6 @@ namespace ElvoVio.ORM.Base
             if (propertyType == typeof(int) || propertyType == typeof(Nullable<Int32>)) return DbType.Int32;
             if (propertyType == typeof(short) || propertyType == typeof(Nullable<Int16>)) return DbType.Int16;
             if (propertyType == typeof(long) || propertyType == typeof(Nullable<Int64>)) return DbType.Int64;
-            if (propertyType == typeof(short) || propertyType == typeof(Nullable<short>)) return DbType.Int16;
             if (propertyType == typeof(String)) return DbType.String;
             if (propertyType == typeof(Boolean) || propertyType == typeof(Nullable<Boolean>)) return DbType.Boolean;
             if (propertyType == typeof(decimal) || propertyType == typeof(Nullable<decimal>)) return DbType.Decimal;
@@ -389,14 +387,13 @@ namespace ElvoVio.ORM.Base
                             {
                                 foriegnKeyMatch = true;
 
-                                FieldMetaData tPrimaryKeyFieldMetaData = primaryKeyFieldMetaData;
                                 // A foreign key property whose type is this entity itself is a
                                 // back reference, so its type is not compared with the key type.
                                 if (!meta.EntityType.Equals(tFieldMetaData.PropertyInfo.PropertyType))
                                 {
-                                    if (!tPrimaryKeyFieldMetaData.PropertyInfo.PropertyType.Equals(tFieldMetaData.PropertyInfo.PropertyType))
+                                    if (!primaryKeyFieldMetaData.PropertyInfo.PropertyType.Equals(tFieldMetaData.PropertyInfo.PropertyType))
                                     {
-                                        String htMsg = "The data type of primary key " + meta.ClassName + "." + tPrimaryKeyFieldMetaData.PropertyName + " and forgin key "
+                                        String htMsg = "The data type of primary key " + meta.ClassName + "." + primaryKeyFieldMetaData.PropertyName + " and forgin key "
                                             + subMetaData.ClassName + "." + tFieldMetaData.PropertyName + " doesn't match!";
                                         sb.AppendLine(htMsg);
 
