@@ -9,7 +9,7 @@ namespace ElvoVio.ORM.Base
     /// </summary>
     public class ReferenceObjectConverter : TypeConverter
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type destType)
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
             return true;
         }
